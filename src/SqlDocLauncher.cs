@@ -12,8 +12,8 @@ namespace RedGate.SQLDoc.SSMSIntegration
         {
             get
             {
-                // CodeBase is a file URI, so the result holds its scheme prefix.
-                var path = Path.GetDirectoryName(Assembly.GetExecutingAssembly().CodeBase);
+                // CodeBase is a file URI, so it is turned into a local path before the folder is taken.
+                var path = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().CodeBase).LocalPath);
                 // Any path containing "SSMSIntegration" climbs one folder, where the executable is
                 // expected to be.
                 if (path.Contains("SSMSIntegration"))
