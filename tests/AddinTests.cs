@@ -12,6 +12,12 @@ namespace RedGate.SQLDoc.Tests
     /// </summary>
     public class TestProvider : ISsmsExtendedFunctionalityProvider
     {
+        public static readonly ObjectExplorerObjectNodeDescriptor Table = new ObjectExplorerObjectNodeDescriptor
+        {
+            DatabaseName = "Northwind",
+            DatabaseObject = new DatabaseObject { Type = "Table", Name = "dbo.Customers" }
+        };
+
         public readonly List<ActionSimpleOeMenuItemBase> Items = new List<ActionSimpleOeMenuItemBase>();
 
         public void AddTopLevelMenuItem(ActionSimpleOeMenuItemBase menuItem)
@@ -49,17 +55,12 @@ namespace RedGate.SQLDoc.Tests
         public void TheRefusingLicenceKeepsMatchingEntriesHidden()
         {
             var items = TestProvider.Load();
-            var table = new ObjectExplorerObjectNodeDescriptor
-                        {
-                            DatabaseName = "Northwind",
-                            DatabaseObject = new DatabaseObject { Type = "Table", Name = "dbo.Customers" }
-                        };
             var database = new ObjectExplorerDatabaseNodeDescriptor { DatabaseName = "Northwind" };
             var tables = new ObjectExplorerFolderNodeDescriptor { DatabaseName = "Northwind", Folder = "Tables" };
 
             for (var check = 0; check < 2; check++)
             {
-                Assert.False(items[0].AppliesTo(table));
+                Assert.False(items[0].AppliesTo(TestProvider.Table));
                 Assert.False(items[1].AppliesTo(database));
                 Assert.False(items[2].AppliesTo(tables));
                 // Again once the background licence check has had time to finish.

@@ -37,15 +37,10 @@ namespace RedGate.SQLDoc.Tests
         public void EachEntryStartsTheToolWithItsNodeAsContext()
         {
             var items = TestProvider.Load();
-            var table = new ObjectExplorerObjectNodeDescriptor
-                        {
-                            DatabaseName = "Northwind",
-                            DatabaseObject = new DatabaseObject { Type = "Table", Name = "dbo.Customers" }
-                        };
             var database = new ObjectExplorerDatabaseNodeDescriptor { DatabaseName = "Pubs" };
             var views = new ObjectExplorerFolderNodeDescriptor { DatabaseName = "Northwind", Folder = "Views" };
 
-            var logged = LoggedBy(() => items[0].OnAction(table));
+            var logged = LoggedBy(() => items[0].OnAction(TestProvider.Table));
             Assert.StartsWith("Started with 2 argument(s)" + Environment.NewLine + "[/context]", logged);
             Assert.Contains("<ObjectExplorerObjectNodeDescriptor", logged);
             Assert.Contains("<Type>Table</Type>", logged);
