@@ -11,8 +11,7 @@ namespace RedGate.SQLDoc.SSMSIntegration
 
         public Version()
         {
-            var assemblyVersionInfo = Assembly.GetExecutingAssembly();
-            m_Version = assemblyVersionInfo.GetName().Version;
+            m_Version = Assembly.GetExecutingAssembly().GetName().Version;
         }
 
         public int Major
